@@ -1,5 +1,5 @@
 using DigThroughHistory.Events;
-using DigThroughHistory.Events.GlobalEventsManager;
+using static DigThroughHistory.Events.GlobalEventsManager;
 using DigThroughHistory.Input;
 using UnityEngine;
 

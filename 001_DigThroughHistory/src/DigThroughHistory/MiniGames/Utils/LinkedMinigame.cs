@@ -1,0 +1,8 @@
+namespace DigThroughHistory.MiniGames.Utils
+{
+    public enum LinkedMinigame
+    {
+        None,
+        TappableGeode
+    }
+}

@@ -1,0 +1,6 @@
+namespace DigThroughHistory.StateManagement
+{
+    public abstract class BaseGameState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DigThroughHistory.StateManagement
+{
+    public class ShowWorkbenchState : BaseGameState
+    {
+    }
+}
