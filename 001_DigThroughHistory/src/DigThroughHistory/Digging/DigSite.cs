@@ -11,7 +11,6 @@ namespace DigThroughHistory.Digging
 
         private void Awake()
         {
-            // Obstacles first, since a geode reads its parent obstacle.
             foreach (Obstacle obstacle in GetComponentsInChildren<Obstacle>())
             {
                 obstacle.Initialise();
