@@ -9,7 +9,6 @@ using Xunit;
 // The engine stand-in and the game's events are static.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Builds objects on a new, empty scene as a scene load does, and as the start does.</summary>
 public abstract class Scene : IDisposable
 {
     protected Scene()

@@ -5,8 +5,15 @@ public class Workbench : MonoBehaviour
 {
     private void Awake()
     {
-        GlobalEventsManager.GlobalEvents.OnNewStateEntered += (sender, eventArgs) => CheckIfWorkbenchNeedsFocus(eventArgs);
+        GlobalEventsManager.GlobalEvents.OnNewStateEntered += OnNewStateEntered;
     }
+
+    private void OnDestroy()
+    {
+        GlobalEventsManager.GlobalEvents.OnNewStateEntered -= OnNewStateEntered;
+    }
+
+    private void OnNewStateEntered(object sender, BaseGameState state) => CheckIfWorkbenchNeedsFocus(state);
 
     private void Update()
     {

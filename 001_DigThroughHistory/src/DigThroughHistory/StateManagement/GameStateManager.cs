@@ -14,6 +14,11 @@ namespace DigThroughHistory.StateManagement
             GlobalEventsManager.GlobalEvents.OnDigSiteChosen += FollowDigSite;
         }
 
+        private void OnDestroy()
+        {
+            GlobalEventsManager.GlobalEvents.OnDigSiteChosen -= FollowDigSite;
+        }
+
         private void FollowDigSite(object sender, DigSite digSite)
         {
             if (_digSite != null)
