@@ -66,8 +66,7 @@ public class Obstacle : MonoBehaviour
     {
         if (_activeTween != null) return;
         
-        float time;
-        time = UnityEngine.Random.Range(.5f, 1f);
+        float time = UnityEngine.Random.Range(.5f, 1f);
         float distance = UnityEngine.Random.Range(.05f, .1f);
         
         _activeTween = transform.DOPunchPosition(Vector3.up * distance, time, 10, 1f)
