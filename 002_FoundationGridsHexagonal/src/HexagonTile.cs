@@ -14,7 +14,7 @@ namespace Foundation.Grids.Hexagonal
         public int GetDirectionFromTile(HexagonTile otherTile)
         {
             return HexagonalDirections.Get(
-                Grids.Hexagonal.Hexagon.Subtract(Hexagon, otherTile.Hexagon)
+                Hexagon.Subtract(Hexagon, otherTile.Hexagon)
                     .Normalized()
                     .ToVector3Int()
             );
