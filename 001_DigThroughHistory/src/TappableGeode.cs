@@ -73,7 +73,7 @@ public class TappableGeode : MonoBehaviour
     {
         for (int i = 0; i < geodeSprites.Length; i++)
         {
-            _spriteQueue.Enqueue(_geodeCrackedSprites[i]);
+            _spriteQueue.Enqueue(geodeSprites[i]);
         }
     }
 
@@ -137,7 +137,7 @@ public class TappableGeode : MonoBehaviour
         yield return new WaitForSeconds(3);
 
         GlobalEventsManager.GlobalEvents.InvokeOnFinishState(this);
-    // Refilled after the finish event, so the geode can be tapped again.
-    ResetSpriteQueue();
+        // Refilled after the finish event, so the geode can be tapped again.
+        ResetSpriteQueue();
     }
 }
