@@ -17,7 +17,7 @@ public class Transition : MonoBehaviour
 
     private void Awake()
     {
-        ResetNew();
+        ResetTransition();
         ActivateObjects(false);
     }
 
@@ -37,7 +37,7 @@ public class Transition : MonoBehaviour
             if (_destroyTimer <= 0)
             {
                 ActivateObjects(true);
-                ResetNew();
+                ResetTransition();
 
                 _videoPlayer.targetTexture = null;
 
@@ -46,7 +46,7 @@ public class Transition : MonoBehaviour
         }
     }
 
-    private void ResetNew()
+    private void ResetTransition()
     {
         // The countdown equals the clip length in seconds, so a clip must be assigned before
         // Awake.
